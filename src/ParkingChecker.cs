@@ -103,12 +103,12 @@ public class ParkingChecker : ALRORIOSingleton<ParkingChecker>
 	        if (vehicles[1].transform.Find("AudioStart"))
 	            vehicles[1].transform.Find("AudioStart").gameObject.SetActive(false);
 
+	        ALRORIOSingleton<VehicleSelection>.I.currentVehicleIndex = 0;
 	        ALRORIOSingleton<VehicleSelection>.I.SelectVehicle();
 	        vehicles[0].GetComponent<Player>().ResetHealth();
 	        vehicles[0].rigidbody.velocity = Vector3.zero;
 	        vehicles[0].transform.Find("Audio").gameObject.SetActive(true);
 	        ALRORIOSingleton<GameManager>.I.EnablePlayer();
-	        ALRORIOSingleton<VehicleSelection>.I.currentVehicleIndex = 0;
 
 	        if (fadeOutOnPickup)
 	            FadeItem(ALRORIOSingleton<TargetPickupSpot>.I.gameObject.transform.Find("Image").gameObject, false, true, fadeOutOnPickup);
@@ -168,11 +168,6 @@ public class ParkingChecker : ALRORIOSingleton<ParkingChecker>
 
     void Update()
     {
-        // The component is switched off for Racing, but the check below still runs once more in
-        // this frame.
-        if(CurrentParkingRequired == TypeOfParking.Racing)
-            this.enabled = false;
-
         if (ALRORIOSingleton<ReferenceManager>.I.carControl.enabled)
         {
             CheckParking();
