@@ -58,7 +58,9 @@ public class GameManager : ALRORIOSingleton<GameManager>
 		}
 		yield return new WaitForSeconds(checker.PickUpAnimationDuration);
 		checker.FadePickupItems();
-		EnablePlayer();
+		// Not when the time ran out meanwhile.
+		if (inGame)
+			EnablePlayer();
 	}
 
 	public void OnWin()
