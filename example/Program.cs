@@ -15,11 +15,12 @@ public static class Program
 			Console.WriteLine("Unknown type " + typeName + ". Types: " + string.Join(", ", Enum.GetNames(typeof(ParkingChecker.TypeOfParking))));
 			return 1;
 		}
-		Scene.Load(Enum.Parse<ParkingChecker.TypeOfParking>(typeName));
+		ParkingChecker.TypeOfParking type = Enum.Parse<ParkingChecker.TypeOfParking>(typeName);
+		Scene.Load(type);
 		Report("Loaded " + typeName);
 
 		// The car touches the trailer's hitch, as the physics would on contact.
-		if (typeName == "Trailer")
+		if (type == ParkingChecker.TypeOfParking.Trailer)
 			ALRORIOSingleton<TrailerColisionDetection>.I.gameObject.SendMessage("OnTriggerEnter", ALRORIOSingleton<ReferenceManager>.I.player.GetComponent<BoxCollider>());
 		for (int stage = 0; stage < 2 && ALRORIOSingleton<GameManager>.I.inGame; stage++)
 		{
@@ -32,7 +33,7 @@ public static class Program
 		}
 
 		// Loads the level again, since the won round has taken the wheel from the player.
-		Scene.Load(Enum.Parse<ParkingChecker.TypeOfParking>(typeName));
+		Scene.Load(type);
 		Scene.Touch(TouchPhase.Began, 148, 248);
 		Scene.Touch(TouchPhase.Moved, 248, 148);
 		Console.WriteLine("Wheel turned a quarter clockwise: steering " + ALRORIOSingleton<SteeringWheel>.I.GetAngle());

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class Scene
 {
-	public const float FrameTime = 1 / 60f;
+	const float FrameTime = 1 / 60f;
 	public static PoliceModule Police;
 
 	/// <summary>
@@ -88,8 +88,6 @@ public static class Scene
 	{
 		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, y) } };
 		Engine.Frame(FrameTime);
-		if (phase == TouchPhase.Ended)
-			Input.touches = new Touch[0];
 	}
 
 	static GameObject Vehicle(string name)
