@@ -19,9 +19,8 @@ public static class Program
 		Scene.Load(type);
 		Report("Loaded " + typeName);
 
-		// The car touches the trailer's hitch, as the physics would on contact.
 		if (type == ParkingChecker.TypeOfParking.Trailer)
-			ALRORIOSingleton<TrailerColisionDetection>.I.gameObject.SendMessage("OnTriggerEnter", ALRORIOSingleton<ReferenceManager>.I.player.GetComponent<BoxCollider>());
+			Scene.TouchHitch();
 		for (int stage = 0; stage < 2 && ALRORIOSingleton<GameManager>.I.inGame; stage++)
 		{
 			GameObject spot = ALRORIOSingleton<ParkingChecker>.I.getCurrentSpot();

@@ -90,6 +90,14 @@ public static class Scene
 		Engine.Frame(FrameTime);
 	}
 
+	/// <summary>
+	/// Hands the trailer's hitch the driven car's contact, as the physics would.
+	/// </summary>
+	public static void TouchHitch()
+	{
+		ALRORIOSingleton<TrailerColisionDetection>.I.gameObject.SendMessage("OnTriggerEnter", ALRORIOSingleton<ReferenceManager>.I.player.GetComponent<BoxCollider>());
+	}
+
 	static GameObject Vehicle(string name)
 	{
 		GameObject vehicle = new GameObject(name);

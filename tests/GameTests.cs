@@ -16,11 +16,6 @@ public class GameTests
 
 	static float Alpha(GameObject item) { return item.GetComponent<Renderer>().material.color.a; }
 
-	static void TouchHitch()
-	{
-		ALRORIOSingleton<TrailerColisionDetection>.I.gameObject.SendMessage("OnTriggerEnter", Car.GetComponent<BoxCollider>());
-	}
-
 	[Fact]
 	public void NormalParkingWinsNoseInOrReversedWhenStillOnTheSpot()
 	{
@@ -95,7 +90,7 @@ public class GameTests
 		Scene.Play(0.1f);
 		Assert.False(Checker.IsPickedUp());
 
-		TouchHitch();
+		Scene.TouchHitch();
 		Scene.Play(2);
 		Assert.Same(Car.rigidbody, Checker.trailerHingeJoint.hingeJoint.connectedBody);
 		Assert.False(Checker.trailerHingeLimiter.activeSelf);
@@ -138,7 +133,7 @@ public class GameTests
 		Assert.Equal(0, Checker.PickUpAnimation[0].states[0].time);
 
 		Scene.Load(ParkingChecker.TypeOfParking.Trailer);
-		TouchHitch();
+		Scene.TouchHitch();
 		Scene.Park(PickupSpot);
 		Scene.Play(2);
 		ALRORIOSingleton<GameManager>.I.StartRound();
