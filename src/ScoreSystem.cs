@@ -37,10 +37,10 @@ public class ScoreSystem : MonoBehaviour
 	{
 		timeTaken = ALRORIOSingleton<MinuteCounter>.I.GetScoreTime();
 
-		// Each value is cast to int on its own, so time is truncated. The int overload of
+		// Both floats are cast to int on their own, so time is truncated. The int overload of
 		// Random.Range gives 10 to 14. For example, 100 seconds at a rate of 12 gives 10000 - 1200
 		// = 8800, and long rounds can go negative.
-		totalScore = (int)startingScore - (int)timeTaken * (int)Random.Range(10, 15);
+		totalScore = (int)startingScore - (int)timeTaken * Random.Range(10, 15);
 	
 		CalculateEndOfRoundScore(totalScore);
 	}
