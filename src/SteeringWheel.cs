@@ -82,14 +82,14 @@ public class SteeringWheel : ALRORIOSingleton<SteeringWheel>
             // of it being held and base the wheels rotation from there
             var touchPosition = Vector2.zero;
             // find out the touch based on id because right now the first touch is not the right touch
-            foreach (Touch topu in Input.touches)
+            foreach (Touch touch in Input.touches)
             {
                 // The grabbing finger is tracked by fingerId, because a touch's index in
                 // Input.touches can change.
-                if (topu.fingerId == touchId)
+                if (touch.fingerId == touchId)
                 {
-                    touchPosition = topu.position;
-	                if (topu.phase == TouchPhase.Ended || topu.phase == TouchPhase.Canceled)
+                    touchPosition = touch.position;
+	                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 	                {
 		                wheelBeingHeld = false;
 	                }
@@ -125,17 +125,16 @@ public class SteeringWheel : ALRORIOSingleton<SteeringWheel>
         }
         else 
         {
-	        foreach (Touch topu in Input.touches)
+	        foreach (Touch touch in Input.touches)
 	        {
-		        if (topu.phase == TouchPhase.Began)
+		        if (touch.phase == TouchPhase.Began)
 		        {
 			        // The touch's y is flipped into GUI space before the rect test.
-			        if (wheelPosition.Contains(new Vector2(topu.position.x, Screen.height - topu.position.y)))
+			        if (wheelPosition.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)))
 			        {
 				        wheelBeingHeld = true;
-				        var touchPosition = topu.position;
-				        wheelTempAngle = Vector2.Angle(Vector2.up, touchPosition - wheelCenter);
-				        touchId = topu.fingerId;
+				        wheelTempAngle = Vector2.Angle(Vector2.up, touch.position - wheelCenter);
+				        touchId = touch.fingerId;
 			        }
 		        }
 	        }
